@@ -1,0 +1,28 @@
+// Stand-in for the Unity engine's scene loading (not the engine itself); the host registers how each
+// scene is built.
+using System;
+using System.Collections.Generic;
+using UnityEngine.InputSystem;
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        public static string activeScene;
+
+        //Destroy every object of the current scene, then build the named one
+        public static void LoadScene(string sceneName)
+        {
+            if (!scenes.ContainsKey(sceneName))
+            {
+                Console.WriteLine("Scene '" + sceneName + "' is not in the build settings");
+                return;
+            }
+            Engine.scene.Clear();
+            InputAction.enabled.Clear();
+            activeScene = sceneName;
+            scenes[sceneName]();
+        }
+    }
+}
