@@ -26,12 +26,13 @@ public static class Program
             line = line.Trim();
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             // Buttons are the public methods of the scene's menu handlers.
-            Component handler = Engine.scene.SelectMany(o => o.components).FirstOrDefault(c =>
-                (c is MenuHandler || c is InstructionsHandler || c is BackToMenuHandler)
-                && c.GetType().GetMethod(line, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) != null);
-            if (handler != null)
+            var button = Engine.scene.SelectMany(o => o.components)
+                .Where(c => c is MenuHandler || c is InstructionsHandler || c is BackToMenuHandler)
+                .Select(c => (handler: c, method: c.GetType().GetMethod(line, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)))
+                .FirstOrDefault(b => b.method != null);
+            if (button.method != null)
             {
-                handler.GetType().GetMethod(line).Invoke(handler, null);
+                button.method.Invoke(button.handler, null);
                 if (Engine.quit)
                 {
                     break;
