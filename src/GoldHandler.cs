@@ -49,7 +49,7 @@ public class GoldHandler : MonoBehaviour
 
         //Assign functions to inputs
         moveGate.Enable();
-        // Handlers are added but never removed, so they stay subscribed for the life of this
+        // Handlers are removed again in OnDestroy, so they stay subscribed for the life of this
         // object.
         moveGate.performed += MoveGate;
 
@@ -73,6 +73,23 @@ public class GoldHandler : MonoBehaviour
 
         //Reset game
         GlobalValues.Reset();
+    }
+
+    //Remove functions from inputs, so a later scene's keys no longer reach this object
+    void OnDestroy()
+    {
+        moveGate.performed -= MoveGate;
+        moveGate.Disable();
+        summonThief.performed -= SummonThief;
+        summonThief.Disable();
+        summonSoldier.performed -= SummonSoldier;
+        summonSoldier.Disable();
+        summonPriest.performed -= SummonPriest;
+        summonPriest.Disable();
+        summonMerchant.performed -= SummonMerchant;
+        summonMerchant.Disable();
+        summonKnight.performed -= SummonKnight;
+        summonKnight.Disable();
     }
 
     // Update is called once per frame

@@ -23,6 +23,11 @@ namespace UnityEngine.InputSystem
             enabled.Add(this);
         }
 
+        public void Disable()
+        {
+            enabled.Remove(this);
+        }
+
         //For the host: press a key, raising performed on each enabled action bound to it
         public static void Press(string key)
         {

@@ -2,7 +2,6 @@
 // scene is built.
 using System;
 using System.Collections.Generic;
-using UnityEngine.InputSystem;
 
 namespace UnityEngine.SceneManagement
 {
@@ -11,7 +10,8 @@ namespace UnityEngine.SceneManagement
         public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static string activeScene;
 
-        //Destroy every object of the current scene, then build the named one
+        //Destroy every object of the current scene, then build the named one; input actions stay
+        //enabled until their owner disables them
         public static void LoadScene(string sceneName)
         {
             if (!scenes.ContainsKey(sceneName))
@@ -19,8 +19,10 @@ namespace UnityEngine.SceneManagement
                 Console.WriteLine("Scene '" + sceneName + "' is not in the build settings");
                 return;
             }
-            Engine.scene.Clear();
-            InputAction.enabled.Clear();
+            foreach (GameObject gameObject in Engine.scene.ToArray())
+            {
+                Object.Destroy(gameObject);
+            }
             activeScene = sceneName;
             scenes[sceneName]();
         }

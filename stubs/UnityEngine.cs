@@ -25,15 +25,20 @@ namespace UnityEngine
             return copy;
         }
 
-        //Take a component off its object, or a whole object out of the scene
+        //Take a component off its object, or a whole object out of the scene; OnDestroy is called
         public static void Destroy(Object target)
         {
             if (target is Component component)
             {
+                Engine.Call(component as MonoBehaviour, "OnDestroy");
                 component.gameObject.components.Remove(component);
             } else
             {
                 Engine.scene.Remove(target as GameObject);
+                foreach (MonoBehaviour behaviour in ((GameObject) target).components.OfType<MonoBehaviour>())
+                {
+                    Engine.Call(behaviour, "OnDestroy");
+                }
             }
         }
     }
@@ -194,10 +199,10 @@ namespace UnityEngine
             return scene.Contains(component.gameObject) && component.gameObject.components.Contains(component);
         }
 
-        //Start and Update are found by name, whatever their access
-        static void Call(MonoBehaviour behaviour, string name)
+        //Start, Update and OnDestroy are found by name, whatever their access
+        internal static void Call(MonoBehaviour behaviour, string name)
         {
-            MethodInfo method = behaviour.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            MethodInfo method = behaviour?.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (method != null)
             {
                 method.CreateDelegate<Action>(behaviour)();

@@ -123,6 +123,8 @@ public class GameTests
     [Fact]
     public void EachKeySummonsItsTroopBelowTheGateForItsCost()
     {
+        // The players of an earlier match no longer answer the keys.
+        Load("SinglePlayerScene");
         Load("MultiplayerScene");
         GoldHandler left = Find<GoldHandler>("LeftPlayer");
         string[] names = { "Thief", "Soldier", "Priest", "Merchant", "Knight" };
