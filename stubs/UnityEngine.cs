@@ -25,12 +25,12 @@ namespace UnityEngine
             return copy;
         }
 
-        //Take a component off its object, or a whole object out of the scene; OnDestroy is called
+        //Take a component off its object, or a whole object out of the scene, calling OnDestroy on its
+        //behaviours
         public static void Destroy(Object target)
         {
             if (target is Component component)
             {
-                Engine.Call(component as MonoBehaviour, "OnDestroy");
                 component.gameObject.components.Remove(component);
             } else
             {
@@ -202,7 +202,7 @@ namespace UnityEngine
         //Start, Update and OnDestroy are found by name, whatever their access
         internal static void Call(MonoBehaviour behaviour, string name)
         {
-            MethodInfo method = behaviour?.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            MethodInfo method = behaviour.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (method != null)
             {
                 method.CreateDelegate<Action>(behaviour)();
