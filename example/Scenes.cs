@@ -73,7 +73,7 @@ public static class Scenes
         player.thiefPrefab = Troop<TroopHandler>("Thief", 2, 3, 1, 2);
         player.soldierPrefab = Troop<TroopHandler>("Soldier", 4, 6, 2, 1);
         player.priestPrefab = Troop<PriestHandler>("Priest", 6, 4, 1, 1);
-        ((PriestHandler) player.priestPrefab.GetComponent<TroopHandler>()).specialDamage = 5;
+        player.priestPrefab.GetComponent<PriestHandler>().specialDamage = 5;
         player.merchantPrefab = Troop<MerchantHandler>("Merchant", 5, 3, 1, 1);
         player.knightPrefab = Troop<TroopHandler>("Knight", 8, 10, 3, 1);
         player.knightPrefab.GetComponent<TroopHandler>().armoured = true;
