@@ -34,8 +34,9 @@ namespace UnityEngine
                 component.gameObject.components.Remove(component);
             } else
             {
-                Engine.scene.Remove(target as GameObject);
-                foreach (MonoBehaviour behaviour in ((GameObject) target).components.OfType<MonoBehaviour>())
+                GameObject gameObject = (GameObject) target;
+                Engine.scene.Remove(gameObject);
+                foreach (MonoBehaviour behaviour in gameObject.components.OfType<MonoBehaviour>())
                 {
                     Engine.Call(behaviour, "OnDestroy");
                 }
